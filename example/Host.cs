@@ -58,7 +58,7 @@ public static class Host
 			Engine.Click = (int)numbers[0];
 			Engine.Frame();
 			break;
-		case "key" when w.Length == 2 && Enum.TryParse(w[1], out KeyCode key):
+		case "key" when w.Length == 2 && Enum.TryParse(w[1], out KeyCode key) && Enum.IsDefined(key):
 			Input.released = key;
 			Engine.Frame();
 			break;
@@ -66,7 +66,7 @@ public static class Host
 			Input.touches = new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(0, numbers[0]) } };
 			Engine.Frame();
 			break;
-		case "ad" when w.Length == 2 && Enum.TryParse(w[1], true, out ShowResult result):
+		case "ad" when w.Length == 2 && Enum.TryParse(w[1], true, out ShowResult result) && Enum.IsDefined(result):
 			Advertisement.Close(result);
 			break;
 		default:

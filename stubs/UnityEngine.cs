@@ -71,7 +71,7 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Scripts()
 		{
-			return Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			return Objects.SelectMany(o => o.components.OfType<MonoBehaviour>());
 		}
 
 		// Messages are found by name, public or not, as the engine does.
@@ -280,9 +280,12 @@ namespace UnityEngine
 		{
 			Vector3 d = a.transform.position - b.transform.position, sa = a.Shape(), sb = b.Shape();
 			float dx = Math.Abs(d.x) - sa.x - sb.x, dy = Math.Abs(d.y) - sa.y - sb.y, r = sa.z + sb.z;
+			if (dx < 0 && dy < 0) {
+				return true;
+			}
 			dx = Math.Max(dx, 0);
 			dy = Math.Max(dy, 0);
-			return Math.Abs(d.x) < sa.x + sb.x && Math.Abs(d.y) < sa.y + sb.y || dx * dx + dy * dy < r * r;
+			return dx * dx + dy * dy < r * r;
 		}
 	}
 

@@ -99,9 +99,12 @@ public static class Host
 		foreach (string d in Engine.Drawn) {
 			s.Append(d.Replace("\n", " | ")).Append('\n');
 		}
-		foreach (GameObject o in Engine.Objects.Where(o => o.layer == 0 && o.GetComponent<Renderer>() != null)) {
-			Vector3 p = o.transform.position, scale = o.transform.localScale;
+		foreach (GameObject o in Engine.Objects.Where(o => o.layer == 0)) {
 			Renderer r = o.GetComponent<Renderer>();
+			if (r == null) {
+				continue;
+			}
+			Vector3 p = o.transform.position, scale = o.transform.localScale;
 			s.Append($"{o.name} at ({p.x:0.00}, {p.y:0.00}) scale ({scale.x:0.00}, {scale.y:0.00}) ");
 			s.Append(r is SpriteRenderer sprite ? "sprite " + sprite.sprite : "" + r.materials[0].color).Append('\n');
 		}

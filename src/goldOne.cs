@@ -23,6 +23,8 @@ public class goldOne : MonoBehaviour {
 	public String androidADID="YOUR_UNITY_ADS_GAME_ID";
 	
 	public bool gameEnd;
+	// Set by GameOver when this round beat the stored best.
+	public bool newRecord;
 	
 	//文理
 	public Texture dafenTexture;
@@ -107,9 +109,8 @@ public class goldOne : MonoBehaviour {
 			
 			MyStyle.fontSize = Mathf.FloorToInt(80*ratioH);
 
-			// GameOver has already stored the best, so a new record equals it here; a first score
-			// of 0 also shows "New Record!!!".
-			if(currScore>=PlayerPrefs.GetInt("BestScore")){
+			// GameOver has already stored the best, so a tie can't be told from a record here.
+			if(newRecord){
 				MyStyle.normal.textColor = Color.green;
 				pingji="New Record!!!";
 			}else if(currScore!=0){
@@ -173,6 +174,7 @@ public class goldOne : MonoBehaviour {
 		if(currScore>PlayerPrefs.GetInt("BestScore")){
 			
 			PlayerPrefs.SetInt("BestScore",currScore);
+			newRecord=true;
 			
 			
 		}

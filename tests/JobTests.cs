@@ -262,7 +262,7 @@ public class JobTests
 	[Theory]
 	[InlineData(0, "Come Again!", 5)]
 	[InlineData(3, "Good Job!", 5)]
-	[InlineData(5, "New Record!!!", 5)]
+	[InlineData(5, "Good Job!", 5)]
 	[InlineData(6, "New Record!!!", 6)]
 	public void EndScreenRatesTheScoreAgainstTheBest(int score, string rating, int best)
 	{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang; 
 
 /// <summary>
 /// Stick sliding in from below to a random depth and back out, once per second each way.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang; 
 /// <summary>
 /// Stick sliding in from the left; same cycle as MoveDown but on x.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang; 
 /// <summary>
 /// Stick sliding in from the right; mirror of MoveLeft with positive positions.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang; 
 /// <summary>
 /// Stick sliding in from the top; moves from the first frame with no start delay.
 /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -143,23 +142,23 @@ public class SkinShopScript : MonoBehaviour
 		GUILayout.BeginVertical();
 		// The && check runs after the button is drawn, so locked skins stay visible and clickable
 		// but save nothing.
-		if (GUILayout.Button(new GUIContent(Convert.ToString(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)PlayerPrefs.GetInt("ShareTimes"), " /10\n"), share10)), blueL), MyStyle) && blueU)
+		if (GUILayout.Button(new GUIContent(PlayerPrefs.GetInt("ShareTimes") + " /10\n" + share10, blueL), MyStyle) && blueU)
 		{
 			PlayerPrefs.SetInt("skin", 1);
 		}
-		if (GUILayout.Button(new GUIContent(Convert.ToString(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)PlayerPrefs.GetInt("BestScore"), "/25\n"), ScoreLine25)), redL), MyStyle) && redU)
+		if (GUILayout.Button(new GUIContent(PlayerPrefs.GetInt("BestScore") + "/25\n" + ScoreLine25, redL), MyStyle) && redU)
 		{
 			PlayerPrefs.SetInt("skin", 2);
 		}
-		if (GUILayout.Button(new GUIContent(Convert.ToString(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)PlayerPrefs.GetInt("BestScore"), "/50\n"), ScoreLine50)), yellowL), MyStyle) && yellowU)
+		if (GUILayout.Button(new GUIContent(PlayerPrefs.GetInt("BestScore") + "/50\n" + ScoreLine50, yellowL), MyStyle) && yellowU)
 		{
 			PlayerPrefs.SetInt("skin", 3);
 		}
-		if (GUILayout.Button(new GUIContent(Convert.ToString(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)PlayerPrefs.GetInt("BestScore"), "/100\n"), ScoreLine100)), greenL), MyStyle) && greenU)
+		if (GUILayout.Button(new GUIContent(PlayerPrefs.GetInt("BestScore") + "/100\n" + ScoreLine100, greenL), MyStyle) && greenU)
 		{
 			PlayerPrefs.SetInt("skin", 4);
 		}
-		if (GUILayout.Button(new GUIContent(Convert.ToString(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)PlayerPrefs.GetInt("WatchTimes"), "/20\n"), watchAD20)), purpleL), MyStyle) && purpleU)
+		if (GUILayout.Button(new GUIContent(PlayerPrefs.GetInt("WatchTimes") + "/20\n" + watchAD20, purpleL), MyStyle) && purpleU)
 		{
 			PlayerPrefs.SetInt("skin", 5);
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang; 
 /// <summary>
 /// Quits the app on Android when Home or Back is released.
 /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -92,7 +91,7 @@ public class menuScript : MonoBehaviour
 		MyStyle.fontSize = Mathf.FloorToInt(55f * ratioW);
 		// Only the last three digits are shown, zero padded: 7 shows as "Best:007" and 1234 as
 		// "Best:234".
-		GUI.Label(new Rect(200f * ratioW, 20f * ratioH, 320f * ratioW, 60f * ratioH), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Best:", (object)(bestScore % 1000 / 100)), (object)(bestScore % 100 / 10)), (object)(bestScore % 10)), MyStyle);
+		GUI.Label(new Rect(200f * ratioW, 20f * ratioH, 320f * ratioW, 60f * ratioH), "Best:" + bestScore % 1000 / 100 + bestScore % 100 / 10 + bestScore % 10, MyStyle);
 		MyStyle.normal.textColor = Color.white;
 		MyStyle.fontSize = Mathf.FloorToInt(60f * ratioW);
 		GUI.Label(new Rect(200f * ratioW, 900f * ratioH, 320f * ratioW, 50f * ratioH), "Tap to start", MyStyle);

@@ -66,12 +66,12 @@ public class Ball : MonoBehaviour {
 		// from the starting 0.5.
 		float b=Mathf.MoveTowards (transform.localScale.x,2,changeSpeed*Time.deltaTime);
 		Vector3 v = gameObject.transform.localScale;
-		float x = v.x = b;
+		v.x = b;
 		gameObject.transform.localScale = v;
 		
 		float by=Mathf.MoveTowards (transform.localScale.y,2,changeSpeed*Time.deltaTime);
 		Vector3 vy = gameObject.transform.localScale;
-		float y=vy.y = by;
+		vy.y = by;
 		gameObject.transform.localScale = vy;
 		
 	}
@@ -86,12 +86,12 @@ public class Ball : MonoBehaviour {
 		if(transform.localScale.x>=0.4f){
 			float b = transform.localScale.x - changeSpeed *Time.deltaTime;
 			Vector3 v = gameObject.transform.localScale;
-			float x = v.x = b;
+			v.x = b;
 			gameObject.transform.localScale = v;
 			
 			float bY = transform.localScale.y - changeSpeed *Time.deltaTime;
 			Vector3 vY = gameObject.transform.localScale;
-			float y=vY.y = bY;
+			vY.y = bY;
 			gameObject.transform.localScale = vY;
 		}
 	}

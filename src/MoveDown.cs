@@ -53,7 +53,7 @@ public class MoveDown : MonoBehaviour{
 			// currTime runs 0 to 1, so each slide lasts one second and Lerp clamps any overshoot.
 			float position =Mathf.Lerp(wai,nei,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.y=position;
+			v.y=position;
 			gameObject.transform.position = v;
 			
 			currTime += Time.deltaTime ;
@@ -69,7 +69,7 @@ public class MoveDown : MonoBehaviour{
 			
 			float position=Mathf.Lerp(nei,wai,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.y=position;
+			v.y=position;
 			gameObject.transform.position = v;
 			currTime += Time.deltaTime ;
 			if (currTime>=1){

@@ -53,7 +53,7 @@ public class MoveLeft : MonoBehaviour{
 			// end point.
 			float position =Mathf.Lerp(wai,nei,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.x=position;
+			v.x=position;
 			gameObject.transform.position = v;
 			
 			currTime += Time.deltaTime ;
@@ -69,7 +69,7 @@ public class MoveLeft : MonoBehaviour{
 			
 			float position=Mathf.Lerp(nei,wai,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.x=position;
+			v.x=position;
 			gameObject.transform.position = v;
 			currTime += Time.deltaTime ;
 			if (currTime>=1){

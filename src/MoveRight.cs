@@ -55,7 +55,7 @@ public class MoveRight : MonoBehaviour{
 			// one.
 			float position =Mathf.Lerp(wai,nei,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.x=position;
+			v.x=position;
 			gameObject.transform.position = v;
 			
 			currTime += Time.deltaTime ;
@@ -70,7 +70,7 @@ public class MoveRight : MonoBehaviour{
 			
 			float position=Mathf.Lerp(nei,wai,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.x=position;
+			v.x=position;
 			gameObject.transform.position = v;
 			currTime += Time.deltaTime ;
 			if (currTime>=1){

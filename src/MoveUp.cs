@@ -55,7 +55,7 @@ public class MoveUp : MonoBehaviour{
 			// y goes from 2.5 to nei over one second, then back.
 			float position =Mathf.Lerp(wai,nei,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.y=position;
+			v.y=position;
 			gameObject.transform.position = v;
 			currTime += Time.deltaTime ;
 			if (currTime>=1){
@@ -70,7 +70,7 @@ public class MoveUp : MonoBehaviour{
 			
 			float position=Mathf.Lerp(nei,wai,currTime);
 			Vector3 v = gameObject.transform.position;
-			float x = v.y=position;
+			v.y=position;
 			gameObject.transform.position = v;
 			currTime += Time.deltaTime ;
 			if (currTime>=1){

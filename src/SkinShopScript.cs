@@ -61,8 +61,8 @@ public class SkinShopScript : MonoBehaviour
 
 	public virtual void Start()
 	{
-		ratioW = (float)Screen.width / 720f;
-		ratioH = (float)Screen.height / 1280f;
+		ratioW = Screen.width / 720f;
+		ratioH = Screen.height / 1280f;
 		areaRect = new Rect(100f * ratioW, 100f * ratioH, 520f * ratioW, 1080f * ratioH);
 		MyStyle.fontSize = (int)(40f * ratioW);
 		// A "Language" value of 0 selects English. Any other value selects Chinese.
@@ -133,7 +133,7 @@ public class SkinShopScript : MonoBehaviour
 	{
 		// The back button is anchored to the right screen edge in real pixels, then offset by
 		// scaled widths.
-		if (GUI.Button(new Rect((float)Screen.width - 125f * ratioW, 10f * ratioH, 80f * ratioW, 100f * ratioH), goBackTexture, MyStyle))
+		if (GUI.Button(new Rect(Screen.width - 125f * ratioW, 10f * ratioH, 80f * ratioW, 100f * ratioH), goBackTexture, MyStyle))
 		{
 			SceneManager.LoadScene("MenuScene");
 		}

@@ -85,7 +85,7 @@ public class goldOne : MonoBehaviour {
 			
 			// The old ball destroyed itself on collision, so a continue spawns a fresh one at the
 			// centre.
-			GameObject go=(GameObject)Instantiate(ballGO,Vector3.zero,transform.rotation);
+			Instantiate(ballGO,Vector3.zero,transform.rotation);
 			
 			
 			adSuccess=false;

@@ -41,8 +41,8 @@ public class menuScript : MonoBehaviour
 	public virtual void Start()
 	{
 		isWatching = false;
-		ratioW = (float)Screen.width / 720f;
-		ratioH = (float)Screen.height / 1280f;
+		ratioW = Screen.width / 720f;
+		ratioH = Screen.height / 1280f;
 		MyStyle.alignment = TextAnchor.MiddleCenter;
 		buttomSide = 1050f;
 		bestScore = PlayerPrefs.GetInt("BestScore");
@@ -66,7 +66,7 @@ public class menuScript : MonoBehaviour
 			// Mouse y counts up from the bottom, while buttomSide is a top-down GUI coordinate.
 			// Taps above the button row start the level. On 1280 px height that means y > 1280 -
 			// 1050 = 230.
-			if (Input.mousePosition.y > (float)Screen.height - buttomSide * ratioH)
+			if (Input.mousePosition.y > Screen.height - buttomSide * ratioH)
 			{
 				Debug.Log("加载level");
 				SceneManager.LoadScene("levelScene");
@@ -101,8 +101,7 @@ public class menuScript : MonoBehaviour
 		if (GUILayout.Button(dafenTexture, MyStyle))
 		{
 			PlayAudio();
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity").Call("goToMarket", new object[0]);
+			new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("goToMarket");
 		}
 		if (GUILayout.Button(shareTexture, MyStyle))
 		{
@@ -113,10 +112,7 @@ public class menuScript : MonoBehaviour
 			PlayerPrefs.SetInt("ShareTimes", shareTimes + 1);
 			Debug.Log("sharetimes+1");
 			new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")
-				.Call("OnPress", new object[1]
-				{
-					"CN: http://www.appchina.com/app/com.fennofen.protectbubble .Google Play :https://play.google.com/store/apps/details?id=com.fennofen.protectbubble"
-				});
+				.Call("OnPress", "CN: http://www.appchina.com/app/com.fennofen.protectbubble .Google Play :https://play.google.com/store/apps/details?id=com.fennofen.protectbubble");
 		}
 		if (GUILayout.Button(audioTexture, MyStyle))
 		{
